@@ -1,0 +1,502 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using gamepad_map.Properties;
+using Clipboard = System.Windows.Clipboard;
+using MenuItem = System.Windows.Controls.MenuItem;
+
+namespace gamepad_map
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window, System.ComponentModel.INotifyPropertyChanged
+    {
+        /// <summary>
+        /// Runs from Loaded until Closed. A 1 ms interval asks for ticks as often as the dispatcher
+        /// allows.
+        /// </summary>
+        System.Windows.Threading.DispatcherTimer mappingTimer;
+
+        /// <summary>
+        /// Both calls feed the "Sending to" status line with the foreground window's process.
+        /// </summary>
+        [DllImport("User32.dll", EntryPoint = "GetForegroundWindow")]
+        static extern IntPtr GetForegroundWindow();
+
+        [DllImport("User32.dll", EntryPoint = "GetWindowThreadProcessId")]
+        static extern IntPtr GetWindowThreadProcessId(IntPtr hWnd, out uint processId);
+
+        void InitOutputMapping()
+        {
+            try
+            {
+                Loaded += MainWindow_Loaded1;
+                Closed += MainWindow_Closed;
+                mappingTimer = new System.Windows.Threading.DispatcherTimer();
+                mappingTimer.Interval = TimeSpan.FromMilliseconds(1);
+                mappingTimer.Tick += MappingTimer_Tick;
+
+                enabledMenuItem.IsChecked = Settings.Default.Enabled;
+                enabledMenuItem.Click += enabledMenuItem_Click;
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        void MainWindow_Loaded1(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                mappingTimer.Start();
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        /// <summary>
+        /// The timer is stopped first so no tick can send input after the mapper has shut down.
+        /// </summary>
+        void MainWindow_Closed(object sender, EventArgs e)
+        {
+            try
+            {
+                mappingTimer.Stop();
+                keyMapper.Shutdown();
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Each tick refreshes controller labels, reads every connected pad, turns element values
+        /// into key and mouse output, commits it, and rebuilds the status line.
+        /// </summary>
+        void MappingTimer_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                if (SelectedPreset != null && IsEnabledToProcess())
+                {
+                    foreach (var bc in SelectedPreset.Controllers)
+                    {
+                        // Number 0 is the "any controller" slot. Slots 1–4 show their number, plus
+                        // the device subtype while connected.
+                        if ((int)bc.ControllerNumber == 0)
+                        {
+                            bc.Display = "Any Controller";
+                        }
+                        else
+                        {
+                            var text = string.Format("{0}: ", (int)bc.ControllerNumber);
+                            if (bc.XInputController.IsConnected)
+                            {
+                                text += bc.XInputController.GetCapabilities(SharpDX.XInput.DeviceQueryType.Any).SubType;
+                            }
+                            bc.Display = text;
+                        }
+                    }
+                    // With a specific controller selected, every connected controller in the
+                    // preset is processed with its own config, not only the selected one.
+                    if ((int)SelectedPreset.SelectedController.ControllerNumber != 0)
+                    {
+                        foreach (var bc in SelectedPreset.Controllers)
+                        {
+                            if (bc.XInputController.IsConnected)
+                            {
+                                var state = bc.XInputController.GetState();
+                                foreach (var element in bc.Elements)
+                                {
+                                    // An override value replaces the reading from the pad.
+                                    if (element.OverrideValue.HasValue)
+                                    {
+                                        element.SetValue(element.OverrideValue.Value);
+                                    }
+                                    else
+                                    {
+                                        element.SetValue(GetStateValue(element.ConfigItem, state));
+                                    }
+                                    ProcessElementState(element);
+                                }
+                            }
+                            else
+                            {
+                                foreach (var element in bc.Elements)
+                                {
+                                    element.SetValue(0);
+                                    element.ConfigItemWasUpdated();
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        // In "any" mode the slot 0 elements collect, per input type, the largest
+                        // value across all connected pads. With one trigger at 0.3 and another at
+                        // 0.8, the slot 0 trigger is 0.8. Only slot 0 produces output.
+                        var byc = SelectedPreset.Controllers[0];
+                        foreach (var element in byc.Elements)
+                        {
+                            element.SetValue(0);
+                        }
+                        foreach (var bc in SelectedPreset.Controllers)
+                        {
+                            var controller = bc.XInputController;
+                            if (controller.IsConnected)
+                            {
+                                var state = controller.GetState();
+                                foreach (var controllerElement in bc.Elements)
+                                {
+                                    foreach (var byElement in byc.Elements)
+                                    {
+                                        if (controllerElement.ConfigItem.InputType == byElement.ConfigItem.InputType)
+                                        {
+                                            // An override on the slot 0 element is applied to each
+                                            // pad's matching element.
+                                            if (byElement.OverrideValue.HasValue)
+                                            {
+                                                controllerElement.SetValue(byElement.OverrideValue.Value);
+                                            }
+                                            else
+                                            {
+                                                controllerElement.SetValue(GetStateValue(controllerElement.ConfigItem, state));
+                                            }
+                                            byElement.SetValue(Math.Max(byElement.Value, controllerElement.Value));
+                                            // The pad's own element is reset after merging, so
+                                            // only slot 0 shows the value.
+                                            controllerElement.SetValue(0);
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        foreach (var byElement in byc.Elements)
+                        {
+                            if (byElement.OverrideValue.HasValue)
+                            {
+                                // Applying the override again here makes it take effect even when
+                                // no pad is connected.
+                                byElement.SetValue(Math.Max(byElement.Value, byElement.OverrideValue.Value));
+                            }
+                            ProcessElementState(byElement);
+                        }
+                    }
+                    // Called once per tick, after every element has been processed.
+                    keyMapper.CommitMerge(false);
+                    var statuses = new List<string>();
+                    foreach (var element in SelectedPreset.SelectedController.Elements)
+                    {
+                        var isOn = false;
+                        // The on state is read back from the key mapper rather than the element's
+                        // own value. Two elements mapped to the same key both show on while either
+                        // holds it down.
+                        switch (element.ConfigItem.OutputType)
+                        {
+                            case ConfigOutputTypes.KeyPress:
+                                isOn = keyMapper.keysDown.Contains(element.ConfigItem.AssignedKey);
+                                break;
+                            case ConfigOutputTypes.AnalogKey:
+                                isOn = keyMapper.keysDown.Contains(element.ConfigItem.AssignedKey);
+                                break;
+                            case ConfigOutputTypes.MouseMoveLeft:
+                                isOn = keyMapper.lastMergedMoveMouseLeft > 0;
+                                break;
+                            case ConfigOutputTypes.MouseMoveRight:
+                                isOn = keyMapper.lastMergedMoveMouseRight > 0;
+                                break;
+                            case ConfigOutputTypes.MouseMoveDown:
+                                isOn = keyMapper.lastMergedMoveMouseDown > 0;
+                                break;
+                            case ConfigOutputTypes.MouseMoveUp:
+                                isOn = keyMapper.lastMergedMoveMouseUp > 0;
+                                break;
+                            case ConfigOutputTypes.MouseScrollLeft:
+                                isOn = keyMapper.lastMergedMoveWheelLeft > 0;
+                                break;
+                            case ConfigOutputTypes.MouseScrollRight:
+                                isOn = keyMapper.lastMergedMoveWheelRight > 0;
+                                break;
+                            case ConfigOutputTypes.MouseScrollDown:
+                                isOn = keyMapper.lastMergedMoveWheelDown > 0;
+                                break;
+                            case ConfigOutputTypes.MouseScrollUp:
+                                isOn = keyMapper.lastMergedMoveWheelUp > 0;
+                                break;
+                            case ConfigOutputTypes.MouseButtonLeft:
+                                isOn = keyMapper.mouseLeftButtonPressed;
+                                break;
+                            case ConfigOutputTypes.MouseButtonMiddle:
+                                isOn = keyMapper.mouseMiddleButtonPressed;
+                                break;
+                            case ConfigOutputTypes.MouseButtonRight:
+                                isOn = keyMapper.mouseRightButtonPressed;
+                                break;
+                        }
+                        element.SetIsOutputOn(isOn);
+                        element.ConfigItemWasUpdated();
+                        if(isOn)
+                        {
+                            var ms = element.ConfigItem.GetOutputMappingString();
+                            if (ms != "")
+                            {
+                                // Each mapping description appears at most once in the status
+                                // line.
+                                if (!statuses.Contains(ms))
+                                {
+                                    statuses.Add(ms);
+                                }
+                            }
+                        }
+                    }
+                    uint pid;
+                    GetWindowThreadProcessId(GetForegroundWindow(), out pid);
+                    var process = System.Diagnostics.Process.GetProcessById((int)pid);
+                    if(process != null)
+                    {
+                        var text = "";
+                        // The "Sending to" prefix is left out when this application itself is in
+                        // the foreground.
+                        if(pid != System.Diagnostics.Process.GetCurrentProcess().Id)
+                        {
+                            text = string.Format("Sending to {0}", process.ProcessName);
+                            if (statuses.Count > 0)
+                            {
+                                text += ": ";
+                            }
+                        }
+                        text += string.Join(", ", statuses.ToArray());
+                        statusTextBlock.Text = text;
+                    }
+                    else
+                    {
+                        statusTextBlock.Text = "";
+                    }
+                }
+                else
+                {
+                    // Shown when no preset is selected, or when the window is hidden and "Enabled
+                    // while hidden" is off.
+                    statusTextBlock.Text = "Disabled";
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        void enabledMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Settings.Default.Enabled = enabledMenuItem.IsChecked;
+                Settings.Default.Save();
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        /// <summary>
+        /// A visible window always maps input; a hidden one does so only with the Enabled setting.
+        /// Any error counts as enabled.
+        /// </summary>
+        bool IsEnabledToProcess()
+        {
+            try
+            {
+                return Visibility == Visibility.Visible || Settings.Default.Enabled;
+            }
+            catch (Exception ex)
+            {
+            }
+            return true;
+        }
+
+        void ProcessElementState(BindingElement element)
+        {
+            try
+            {
+                // Movement is value × 12, truncated, so 0.5 gives 6 and 0.05 gives 0. Scrolling is
+                // value × 1, truncated, so only a full value of 1.0 scrolls.
+                var mouseX = (int)(element.Value * 12);
+                var mouseY = (int)(element.Value * 1);
+                switch (element.ConfigItem.OutputType)
+                {
+                    // Edge-triggered at 0.5: a key is sent only when the state crosses the
+                    // threshold. ActivationHistory[0] holds the last state.
+                    case ConfigOutputTypes.KeyPress:
+                        if (element.ConfigItem.AssignedKey != AssignableKeys.None)
+                        {
+                            if (element.Value >= 0.5)
+                            {
+                                if (!element.ActivationHistory[0])
+                                {
+                                    keyMapper.SendKey(element.ConfigItem.AssignedKey, true);
+                                }
+                                element.ActivationHistory[0] = true;
+                            }
+                            else
+                            {
+                                if (element.ActivationHistory[0])
+                                {
+                                    keyMapper.SendKey(element.ConfigItem.AssignedKey, false);
+                                }
+                                element.ActivationHistory[0] = false;
+                            }
+                        }
+                        break;
+                    // ActivationHistory is a fixed-length window of recent on/off ticks. The key
+                    // goes down on a tick when the on share so far is at or below the value. With
+                    // 8 entries and a value of 0.25, it turns on whenever at most 2 are on,
+                    // keeping it down about a quarter of the time. A value of 0 never presses the
+                    // key, and 1 keeps it held.
+                    case ConfigOutputTypes.AnalogKey:
+                        var hitCount = element.ActivationHistory.Count(b => b);
+                        var hitTarget = element.Value;
+                        if (hitTarget > 0 && 1.0 * hitCount / element.ActivationHistory.Count <= hitTarget)
+                        {
+                            if (!element.ActivationHistory.Last())
+                            {
+                                keyMapper.SendKey(element.ConfigItem.AssignedKey, true);
+                            }
+                            element.ActivationHistory.Add(true);
+                        }
+                        else
+                        {
+                            if (element.ActivationHistory.Last())
+                            {
+                                keyMapper.SendKey(element.ConfigItem.AssignedKey, false);
+                            }
+                            element.ActivationHistory.Add(false);
+                        }
+                        // Adding one entry and removing the oldest keeps the window length
+                        // constant; Last() relies on it never being empty.
+                        element.ActivationHistory.RemoveAt(0);
+                        break;
+                    // MoveMouse and MoveWheel take their amounts in the order up, right, down,
+                    // left.
+                    case ConfigOutputTypes.MouseMoveLeft:
+                        keyMapper.MoveMouse(0, 0, 0, mouseX);
+                        break;
+                    case ConfigOutputTypes.MouseMoveRight:
+                        keyMapper.MoveMouse(0, mouseX, 0, 0);
+                        break;
+                    case ConfigOutputTypes.MouseMoveDown:
+                        keyMapper.MoveMouse(0, 0, mouseX, 0);
+                        break;
+                    case ConfigOutputTypes.MouseMoveUp:
+                        keyMapper.MoveMouse(mouseX, 0, 0, 0);
+                        break;
+                    case ConfigOutputTypes.MouseScrollLeft:
+                        keyMapper.MoveWheel(0, 0, 0, mouseY);
+                        break;
+                    case ConfigOutputTypes.MouseScrollRight:
+                        keyMapper.MoveWheel(0, mouseY, 0, 0);
+                        break;
+                    case ConfigOutputTypes.MouseScrollDown:
+                        keyMapper.MoveWheel(0, 0, mouseY, 0);
+                        break;
+                    case ConfigOutputTypes.MouseScrollUp:
+                        keyMapper.MoveWheel(mouseY, 0, 0, 0);
+                        break;
+                    // Mouse buttons are passed their level every tick, on at a value of 0.5 or
+                    // more.
+                    case ConfigOutputTypes.MouseButtonLeft:
+                        keyMapper.MouseLeftButton(element.Value >= 0.5);
+                        break;
+                    case ConfigOutputTypes.MouseButtonMiddle:
+                        keyMapper.MouseMiddleButton(element.Value >= 0.5);
+                        break;
+                    case ConfigOutputTypes.MouseButtonRight:
+                        keyMapper.MouseRightButton(element.Value >= 0.5);
+                        break;
+                }
+                element.ConfigItemWasUpdated();
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Maps raw XInput readings to 0–1. Each stick axis is split into two directions, the
+        /// negative half negated, so each direction reads only its own side.
+        /// </summary>
+        public float GetStateValue(ConfigItem item, SharpDX.XInput.State state)
+        {
+            try
+            {
+                switch (item.InputType)
+                {
+                    case ConfigInputTypes.LeftThumbLeft:
+                        // Scaled by 1.25, minus 8000, then divided by 32000 and clamped. A raw
+                        // value of 6400 or less gives 0, 19200 gives 0.5, and 32000 or more gives
+                        // 1.
+                        return (float)Math.Min(Math.Max(((((-1.0 * state.Gamepad.LeftThumbX) * 40000.0) / 32000.0) - 8000) / 32000, 0), 1);
+                    case ConfigInputTypes.LeftThumbUp:
+                        return (float)Math.Min(Math.Max(((((1.0 * state.Gamepad.LeftThumbY) * 40000.0) / 32000.0) - 8000) / 32000, 0), 1);
+                    case ConfigInputTypes.LeftThumbRight:
+                        return (float)Math.Min(Math.Max(((((1.0 * state.Gamepad.LeftThumbX) * 40000.0) / 32000.0) - 8000) / 32000, 0), 1);
+                    case ConfigInputTypes.LeftThumbDown:
+                        return (float)Math.Min(Math.Max(((((-1.0 * state.Gamepad.LeftThumbY) * 40000.0) / 32000.0) - 8000) / 32000, 0), 1);
+                    case ConfigInputTypes.RightThumbLeft:
+                        return (float)Math.Min(Math.Max(((((-1.0 * state.Gamepad.RightThumbX) * 40000.0) / 32000.0) - 8000) / 32000, 0), 1);
+                    case ConfigInputTypes.RightThumbUp:
+                        return (float)Math.Min(Math.Max(((((1.0 * state.Gamepad.RightThumbY) * 40000.0) / 32000.0) - 8000) / 32000, 0), 1);
+                    case ConfigInputTypes.RightThumbRight:
+                        return (float)Math.Min(Math.Max(((((1.0 * state.Gamepad.RightThumbX) * 40000.0) / 32000.0) - 8000) / 32000, 0), 1);
+                    case ConfigInputTypes.RightThumbDown:
+                        return (float)Math.Min(Math.Max(((((-1.0 * state.Gamepad.RightThumbY) * 40000.0) / 32000.0) - 8000) / 32000, 0), 1);
+                    case ConfigInputTypes.LeftTrigger:
+                        // A 0–255 trigger with a dead zone of 30. A reading of 30 or less gives 0,
+                        // 143 gives about 0.5, and 255 gives 1.
+                        return Math.Min(Math.Max(1f * (state.Gamepad.LeftTrigger - 30) / (255 - 30), 0), 1);
+                    case ConfigInputTypes.RightTrigger:
+                        return Math.Min(Math.Max(1f * (state.Gamepad.RightTrigger - 30) / (255 - 30), 0), 1);
+                    case ConfigInputTypes.ButtonLeftThumb:
+                        // Buttons are 1 when their flag bit is set and 0 otherwise.
+                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.LeftThumb) != 0) ? 1.0f : 0.0f;
+                    case ConfigInputTypes.ButtonRightThumb:
+                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.RightThumb) != 0) ? 1.0f : 0.0f;
+                    case ConfigInputTypes.ButtonA:
+                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.A) != 0) ? 1.0f : 0.0f;
+                    case ConfigInputTypes.ButtonB:
+                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.B) != 0) ? 1.0f : 0.0f;
+                    case ConfigInputTypes.ButtonX:
+                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.X) != 0) ? 1.0f : 0.0f;
+                    case ConfigInputTypes.ButtonY:
+                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.Y) != 0) ? 1.0f : 0.0f;
+                    case ConfigInputTypes.ButtonStart:
+                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.Start) != 0) ? 1.0f : 0.0f;
+                    case ConfigInputTypes.ButtonBack:
+                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.Back) != 0) ? 1.0f : 0.0f;
+                    case ConfigInputTypes.ButtonLeftShoulder:
+                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.LeftShoulder) != 0) ? 1.0f : 0.0f;
+                    case ConfigInputTypes.ButtonRightShoulder:
+                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.RightShoulder) != 0) ? 1.0f : 0.0f;
+                    case ConfigInputTypes.ButtonDPadLeft:
+                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.DPadLeft) != 0) ? 1.0f : 0.0f;
+                    case ConfigInputTypes.ButtonDPadUp:
+                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.DPadUp) != 0) ? 1.0f : 0.0f;
+                    case ConfigInputTypes.ButtonDPadRight:
+                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.DPadRight) != 0) ? 1.0f : 0.0f;
+                    case ConfigInputTypes.ButtonDPadDown:
+                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.DPadDown) != 0) ? 1.0f : 0.0f;
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+            // Unknown input types and read errors give 0, which counts as released.
+            return 0;
+        }
+    }
+}

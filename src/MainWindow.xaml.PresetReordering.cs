@@ -1,0 +1,100 @@
+using System;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace gamepad_map
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// Non-null while the left button is held after pressing on a preset row, and cleared on
+        /// release.
+        /// </summary>
+        BindingPreset reorderingPresetItem;
+
+        void InitPresetReordering()
+        {
+            try
+            {
+                PreviewMouseLeftButtonDown += MainWindow_PreviewMouseLeftButtonDown1;
+                PreviewMouseLeftButtonUp += MainWindow_PreviewMouseLeftButtonUp1;
+                PreviewMouseMove += MainWindow_PreviewMouseMove1;
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Pressing on a preset row, while no rename is in progress, starts a drag. The mouse is
+        /// captured on the window so moves and the release still arrive outside the list, and the
+        /// pressed preset is selected.
+        /// </summary>
+        private void MainWindow_PreviewMouseLeftButtonDown1(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                var container = GetContainerAtPoint<ListBoxItem>(presetListBox, e.GetPosition(presetListBox));
+                if (reorderingPresetItem == null && renamingPresetItem == null && container != null)
+                {
+                    CaptureMouse();
+                    reorderingPresetItem = presetListBox.ItemContainerGenerator.ItemFromContainer(container) as BindingPreset;
+                    presetListBox.SelectedItem = reorderingPresetItem;
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        private void MainWindow_PreviewMouseLeftButtonUp1(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                if (reorderingPresetItem != null)
+                {
+                    reorderingPresetItem = null;
+                    ReleaseMouseCapture();
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Swaps the dragged preset with the one under the pointer each time the pointer enters
+        /// another row. Dragging A over B and then C in [A, B, C] gives [B, A, C] and then [B, C,
+        /// A].
+        /// </summary>
+        private void MainWindow_PreviewMouseMove1(object sender, MouseEventArgs e)
+        {
+            try
+            {
+                if (reorderingPresetItem != null)
+                {
+                    var container = GetContainerAtPoint<ListBoxItem>(presetListBox, e.GetPosition(presetListBox));
+                    if (container != null)
+                    {
+                        var reorderingItemIndex = presets.IndexOf(reorderingPresetItem);
+                        var reorderingTargetIndex = presetListBox.ItemContainerGenerator.IndexFromContainer(container);
+                        if (reorderingItemIndex != -1 && reorderingTargetIndex != -1 && reorderingItemIndex != reorderingTargetIndex)
+                        {
+                            var itemFrom = presets[reorderingItemIndex];
+                            presets[reorderingItemIndex] = presets[reorderingTargetIndex];
+                            presets[reorderingTargetIndex] = itemFrom;
+                            presetListBox.Items.Refresh();
+                            SavePresets();
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+    }
+}

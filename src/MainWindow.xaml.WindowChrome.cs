@@ -1,0 +1,90 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace gamepad_map
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// The window has WindowStyle None and its own template, so the system window commands need
+        /// explicit bindings to act on it.
+        /// </summary>
+        void InitWindowChrome()
+        {
+            try
+            {
+                var b1 = new CommandBinding(SystemCommands.MinimizeWindowCommand);
+                b1.Executed += MinimizeWindowCommandBinding_Executed;
+                CommandBindings.Add(b1);
+
+                var b2 = new CommandBinding(SystemCommands.RestoreWindowCommand);
+                b2.Executed += RestoreWindowCommandBinding_Executed;
+                CommandBindings.Add(b2);
+
+                var b3 = new CommandBinding(SystemCommands.MaximizeWindowCommand);
+                b3.Executed += MaximizeWindowCommandBinding_Executed;
+                CommandBindings.Add(b3);
+
+                var b4 = new CommandBinding(SystemCommands.CloseWindowCommand);
+                b4.Executed += CloseWindowCommandBinding_Executed;
+                CommandBindings.Add(b4);
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        void MinimizeWindowCommandBinding_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            try
+            {
+                SystemCommands.MinimizeWindow(this);
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        void RestoreWindowCommandBinding_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            try
+            {
+                SystemCommands.RestoreWindow(this);
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        void MaximizeWindowCommandBinding_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            try
+            {
+                SystemCommands.MaximizeWindow(this);
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Unlike the ✕ button in the template, which only minimizes to the tray, this command
+        /// really closes the window.
+        /// </summary>
+        void CloseWindowCommandBinding_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            try
+            {
+                SystemCommands.CloseWindow(this);
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+    }
+}
