@@ -1,4 +1,5 @@
 using System;
+using AssignableKeys = SharpDX.DirectInput.Key;
 
 namespace gamepad_map
 {

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
+using AssignableKeys = SharpDX.DirectInput.Key;
 
 namespace gamepad_map
 {

@@ -82,7 +82,7 @@ namespace gamepad_map
                 string productKey = this.mainTextBox.Text.Trim();
                 // The key is saved only if it validates; on failure the stored key is left alone
                 // and the status is recomputed from it.
-                if (Validate.ValidateCode(productKey) != LicenseMode.Invalid)
+                if (Validate.ValidateCode(productKey) != LicenseMode.Trial)
                 {
                     Properties.Settings.Default.ProductKey = productKey;
                     Properties.Settings.Default.Save();
@@ -109,7 +109,7 @@ namespace gamepad_map
             try
             {
                 LicenseMode licenseMode = Validate.ValidateCode(Properties.Settings.Default.ProductKey);
-                if (licenseMode == LicenseMode.Invalid)
+                if (licenseMode == LicenseMode.Trial)
                 {
                     TimeSpan timeDiff = DateTime.Now -
                     Properties.Settings.Default.FirstRunAfterInstall;

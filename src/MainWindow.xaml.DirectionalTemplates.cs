@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using AssignableKeys = SharpDX.DirectInput.Key;
 
 namespace gamepad_map
 {

@@ -9,6 +9,7 @@ using System.Windows.Input;
 using gamepad_map.Properties;
 using Clipboard = System.Windows.Clipboard;
 using MenuItem = System.Windows.Controls.MenuItem;
+using AssignableKeys = SharpDX.DirectInput.Key;
 
 namespace gamepad_map
 {

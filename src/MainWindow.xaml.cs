@@ -76,7 +76,7 @@ namespace gamepad_map
 
         /// <summary>
         /// One-shot: the timer is stopped and dropped on the first tick, so the check runs once per
-        /// launch. A key that validates to None shows the licence dialog modally, and an expired
+        /// launch. A key that validates to Trial shows the licence dialog modally, and an expired
         /// result closes the main window.
         /// </summary>
         void licenseDialogTimer_Tick(object sender, EventArgs e)
@@ -85,7 +85,7 @@ namespace gamepad_map
             {
                 licenseDialogTimer.Stop();
                 licenseDialogTimer = null;
-                if (Licensing.Validate.ValidateCode(Settings.Default.ProductKey) == Licensing.LicenseMode.None)
+                if (Licensing.Validate.ValidateCode(Settings.Default.ProductKey) == Licensing.LicenseMode.Trial)
                 {
                     var licenseWindow = new LicenseWindow { Owner = this, WindowStartupLocation = WindowStartupLocation.CenterScreen };
                     licenseWindow.ShowDialog();
