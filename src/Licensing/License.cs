@@ -81,7 +81,7 @@ namespace gamepad_map.Licensing
 
         /// <summary>
         /// Finds the digit d where (checksum + index of d) % 24 equals the index of target. For
-        /// example, with a checksum of 30 and target 'D' (index 2), i = 20, so the result is '7'.
+        /// example, with a checksum of 30 and target 'D' (index 2), i = 20, so the result is '6'.
         /// If target is not in DigitCodes, the result is 'B'.
         /// </summary>
         public static char RotarySum(string code, char target)
