@@ -47,10 +47,6 @@ namespace gamepad_map
             {
                 InitializeComponent();
 
-                // Sets the DataContext to the control itself, which is not a BindingElement, so
-                // Element stays null until a parent replaces the DataContext.
-                this.DataContext = this;
-
                 this.clearMenuItem.Click += new RoutedEventHandler(ClearMenuItem_Click);
                 this.keyPressMenuItem.Click += new RoutedEventHandler(KeyPressMenuItem_Click);
                 this.analogKeyMenuItem.Click += new RoutedEventHandler(AnalogKeyMenuItem_Click);
