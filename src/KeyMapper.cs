@@ -138,8 +138,9 @@ namespace gamepad_map
                 if (mergedMoveWheelUp != 0 || mergedMoveWheelRight != 0 || mergedMoveWheelDown != 0 || mergedMoveWheelLeft != 0)
                 {
                     // The wheel is skipped when all four directions are zero. Otherwise both axes
-                    // are sent together, even when one of them is zero.
-                    InternalMoveWheel((this.mergedMoveWheelRight - this.mergedMoveWheelLeft), (this.mergedMoveWheelDown - this.mergedMoveWheelUp));
+                    // are sent together, even when one of them is zero. A positive vertical amount
+                    // turns the wheel forward, which scrolls up.
+                    InternalMoveWheel((this.mergedMoveWheelRight - this.mergedMoveWheelLeft), (this.mergedMoveWheelUp - this.mergedMoveWheelDown));
                 }
 
                 // Save off parameters
@@ -324,11 +325,11 @@ namespace gamepad_map
                     // Build Key Input (type 1 = keyboard; flags: 1 = extended key, 8 = scan code, 2 = key up)
                     INPUT[] i = new INPUT[1];
                     i[0].type = 1;
-                    // DirectInput key values of 100 or more stand for extended keys. These are
-                    // sent as 0xE000 plus the value, and the extended flag is set on the next
-                    // line. Values below 100 are sent unchanged.
-                    i[0].ki.wScan = (ushort)(((int)key) < 100 ? (int)key : (0xe000 + (int)key));
-                    i[0].ki.dwFlags = (((int)key < 100) ? 0 : 1) | 8 | (keyDown ? 0 : 2);
+                    // DirectInput key values of 0x80 or more are extended keys: their scan code
+                    // plus 0x80. These are sent as 0xE000 plus the scan code, and the extended
+                    // flag is set on the next line. Values below 0x80 are sent unchanged.
+                    i[0].ki.wScan = (ushort)(((int)key) < 0x80 ? (int)key : (0xe000 + ((int)key & 0x7F)));
+                    i[0].ki.dwFlags = (((int)key < 0x80) ? 0 : 1) | 8 | (keyDown ? 0 : 2);
                     i[0].ki.time = 0;
                     i[0].ki.dwExtraInfo = new System.IntPtr();
 

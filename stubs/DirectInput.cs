@@ -192,7 +192,8 @@ namespace SharpDX.DirectInput
                 // Windows swaps the extended mark of these two against DirectInput's numbers.
                 Key key = virtualKey == VirtualKeyPause ? Key.Pause : virtualKey == VirtualKeyNumberLock ? Key.NumberLock :
                     (Key)((scanCode & 0x7F) | ((scanCode & 0xFF00) == 0xE000 ? 0x80 : 0));
-                if (key != Key.None && !state.PressedKeys.Contains(key))
+                // Like DirectInput, report only the keys that Key names.
+                if (key != Key.None && Enum.IsDefined(typeof(Key), key) && !state.PressedKeys.Contains(key))
                 {
                     state.PressedKeys.Add(key);
                 }
