@@ -28,6 +28,7 @@ namespace gamepad_map
                 string productName = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
 
                 object value = key.GetValue(productName);
+                key.Dispose();
                 // Only an exact match with today's command counts, so moving the executable makes
                 // this report false until the setting is saved again.
                 return value != null && (string)value == GetStartCommand();
@@ -48,6 +49,7 @@ namespace gamepad_map
                     key.SetValue(productName, GetStartCommand());
                 else
                     key.DeleteValue(productName, false);
+                key.Dispose();
             }
             catch (System.Exception) { }
         }

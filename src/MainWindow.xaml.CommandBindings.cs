@@ -182,6 +182,7 @@ namespace gamepad_map
                     }
                 };
                 process.Start();
+                process.Dispose();
             }
             catch (Exception ex)
             {

@@ -133,7 +133,9 @@ namespace gamepad_map
                                 foreach (var element in bc.Elements)
                                 {
                                     element.SetValue(0);
-                                    element.ConfigItemWasUpdated();
+                                    // Processing the zero value releases what the pad held
+                                    // before it was disconnected, and refreshes the row.
+                                    ProcessElementState(element);
                                 }
                             }
                         }
@@ -260,12 +262,13 @@ namespace gamepad_map
                     uint pid;
                     GetWindowThreadProcessId(GetForegroundWindow(), out pid);
                     var process = System.Diagnostics.Process.GetProcessById((int)pid);
+                    var currentProcess = System.Diagnostics.Process.GetCurrentProcess();
                     if(process != null)
                     {
                         var text = "";
                         // The "Sending to" prefix is left out when this application itself is in
                         // the foreground.
-                        if(pid != System.Diagnostics.Process.GetCurrentProcess().Id)
+                        if(pid != currentProcess.Id)
                         {
                             text = string.Format("Sending to {0}", process.ProcessName);
                             if (statuses.Count > 0)
@@ -280,6 +283,8 @@ namespace gamepad_map
                     {
                         statusTextBlock.Text = "";
                     }
+                    process.Dispose();
+                    currentProcess.Dispose();
                 }
                 else
                 {

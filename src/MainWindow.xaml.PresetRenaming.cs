@@ -50,7 +50,8 @@ namespace gamepad_map
         {
             try
             {
-                if (renamingPresetItem != null && !(presetListBox.ItemContainerGenerator.ContainerFromItem(renamingPresetItem) as ListBoxItem).IsMouseOver)
+                // A row with no container, such as one scrolled out of view, is not under the mouse.
+                if (renamingPresetItem != null && (presetListBox.ItemContainerGenerator.ContainerFromItem(renamingPresetItem) as ListBoxItem)?.IsMouseOver != true)
                 {
                     CompleteRenamePreset(true);
                     renamingPresetItem = null;
@@ -157,10 +158,11 @@ namespace gamepad_map
             try
             {
                 var contentPresenter = FindVisualChild<ContentPresenter>(presetListBox.ItemContainerGenerator.ContainerFromItem(renamingPresetItem) as ListBoxItem);
-                var presetTextBox = contentPresenter.ContentTemplate.FindName("presetTextBox", contentPresenter) as TextBox;
+                var presetTextBox = contentPresenter?.ContentTemplate.FindName("presetTextBox", contentPresenter) as TextBox;
                 if (commit)
                 {
-                    renamingPresetItem.Display = presetTextBox.Text;
+                    // Without its row's text box the name stays as it was.
+                    renamingPresetItem.Display = presetTextBox?.Text ?? renamingPresetItem.Display;
                 }
                 else
                 {

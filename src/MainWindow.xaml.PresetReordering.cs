@@ -74,6 +74,13 @@ namespace gamepad_map
         {
             try
             {
+                // A move with the button up means the release was missed, for example after
+                // capture went to another window, so the drag ends here.
+                if (reorderingPresetItem != null && e.LeftButton != MouseButtonState.Pressed)
+                {
+                    reorderingPresetItem = null;
+                    ReleaseMouseCapture();
+                }
                 if (reorderingPresetItem != null)
                 {
                     var container = GetContainerAtPoint<ListBoxItem>(presetListBox, e.GetPosition(presetListBox));

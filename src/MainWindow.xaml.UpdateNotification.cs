@@ -66,6 +66,9 @@ namespace gamepad_map
         {
             try
             {
+                // Released before e.Result, which throws when the download failed.
+                webClient.Dispose();
+                webClient = null;
                 var currentVersion = GetAssemblyVersion();
                 var result = e.Result;
                 // Shown only for a non-blank reply that differs from both the running version and
@@ -77,8 +80,6 @@ namespace gamepad_map
                     upgradeHyperlink.Inlines.Add(string.Format("Click to upgrade from v{0} to v{1}", currentVersion, result));
                     upgradeGrid.Visibility = Visibility.Visible;
                 }
-                webClient.Dispose();
-                webClient = null;
             }
             catch (Exception ex)
             {
