@@ -1,5 +1,5 @@
 using System;
-using AssignableKeys = SharpDX.DirectInput.Key;
+using SharpDX.DirectInput;
 
 namespace gamepad_map
 {
@@ -31,7 +31,7 @@ namespace gamepad_map
             {
                 InputType = inputType;
                 OutputType = IsAnalog() ? ConfigOutputTypes.AnalogKey : ConfigOutputTypes.KeyPress;
-                AssignedKey = AssignableKeys.None;
+                AssignedKey = Key.None;
             }
             catch (Exception)
             {
@@ -43,7 +43,7 @@ namespace gamepad_map
         /// Sets all three fields exactly as given. Nothing checks that the output type suits the
         /// input, so an analog output can be given to a plain button.
         /// </summary>
-        public ConfigItem(ConfigInputTypes inputType, ConfigOutputTypes outputType, AssignableKeys assignedKey)
+        public ConfigItem(ConfigInputTypes inputType, ConfigOutputTypes outputType, Key assignedKey)
         {
             try
             {
@@ -65,7 +65,7 @@ namespace gamepad_map
 
         public ConfigOutputTypes OutputType;
 
-        public AssignableKeys AssignedKey;
+        public Key AssignedKey;
 
         #endregion
 
@@ -309,12 +309,12 @@ namespace gamepad_map
                         {
                             // The suffix tells analog key mappings apart from plain key presses
                             // that use the same key.
-                            return (this.AssignedKey == AssignableKeys.None) ? "" : GetAssignedKeyString() + " (Analog)";
+                            return (this.AssignedKey == Key.None) ? "" : GetAssignedKeyString() + " (Analog)";
                         }
 
                     case ConfigOutputTypes.KeyPress:
                         {
-                            return (this.AssignedKey == AssignableKeys.None) ? "" : GetAssignedKeyString();
+                            return (this.AssignedKey == Key.None) ? "" : GetAssignedKeyString();
                         }
 
                     // Mouse | Movement
@@ -396,287 +396,287 @@ namespace gamepad_map
                 {
                     // Reached only by direct calls, because GetOutputMappingString checks for None
                     // before calling this method.
-                    case AssignableKeys.None:
+                    case Key.None:
                         {
                             return "None";
                         }
 
-                    case AssignableKeys.D1:
+                    case Key.D1:
                         {
                             return "1";
                         }
 
-                    case AssignableKeys.D2:
+                    case Key.D2:
                         {
                             return "2";
                         }
 
-                    case AssignableKeys.D3:
+                    case Key.D3:
                         {
                             return "3";
                         }
 
-                    case AssignableKeys.D4:
+                    case Key.D4:
                         {
                             return "4";
                         }
 
-                    case AssignableKeys.D5:
+                    case Key.D5:
                         {
                             return "5";
                         }
 
-                    case AssignableKeys.D6:
+                    case Key.D6:
                         {
                             return "6";
                         }
 
-                    case AssignableKeys.D7:
+                    case Key.D7:
                         {
                             return "7";
                         }
 
-                    case AssignableKeys.D8:
+                    case Key.D8:
                         {
                             return "8";
                         }
 
-                    case AssignableKeys.D9:
+                    case Key.D9:
                         {
                             return "9";
                         }
 
-                    case AssignableKeys.D0:
+                    case Key.D0:
                         {
                             return "0";
                         }
 
-                    case AssignableKeys.LeftBracket:
+                    case Key.LeftBracket:
                         {
                             return "Left Bracket";
                         }
 
-                    case AssignableKeys.RightBracket:
+                    case Key.RightBracket:
                         {
                             return "Right Bracket";
                         }
 
-                    case AssignableKeys.LeftControl:
+                    case Key.LeftControl:
                         {
                             return "Left Control";
                         }
 
-                    case AssignableKeys.LeftShift:
+                    case Key.LeftShift:
                         {
                             return "Left Shift";
                         }
 
-                    case AssignableKeys.RightShift:
+                    case Key.RightShift:
                         {
                             return "Right Shift";
                         }
 
-                    case AssignableKeys.LeftAlt:
+                    case Key.LeftAlt:
                         {
                             return "Left Alt";
                         }
 
-                    case AssignableKeys.NumberLock:
+                    case Key.NumberLock:
                         {
                             return "Number Lock";
                         }
 
-                    case AssignableKeys.NumberPad7:
+                    case Key.NumberPad7:
                         {
                             return "Number Pad 7";
                         }
 
-                    case AssignableKeys.NumberPad8:
+                    case Key.NumberPad8:
                         {
                             return "Number Pad 8";
                         }
 
-                    case AssignableKeys.NumberPad9:
+                    case Key.NumberPad9:
                         {
                             return "Number Pad 9";
                         }
 
-                    case AssignableKeys.NumberPad4:
+                    case Key.NumberPad4:
                         {
                             return "Number Pad 4";
                         }
 
-                    case AssignableKeys.NumberPad5:
+                    case Key.NumberPad5:
                         {
                             return "Number Pad 5";
                         }
 
-                    case AssignableKeys.NumberPad6:
+                    case Key.NumberPad6:
                         {
                             return "Number Pad 6";
                         }
 
-                    case AssignableKeys.NumberPad1:
+                    case Key.NumberPad1:
                         {
                             return "Number Pad 1";
                         }
 
-                    case AssignableKeys.NumberPad2:
+                    case Key.NumberPad2:
                         {
                             return "Number Pad 2";
                         }
 
-                    case AssignableKeys.NumberPad3:
+                    case Key.NumberPad3:
                         {
                             return "Number Pad 3";
                         }
 
-                    case AssignableKeys.NumberPad0:
+                    case Key.NumberPad0:
                         {
                             return "Number Pad 0";
                         }
 
-                    case AssignableKeys.Oem102:
+                    case Key.Oem102:
                         {
                             return "OEM 102";
                         }
 
-                    case AssignableKeys.AbntC1:
+                    case Key.AbntC1:
                         {
                             return "Abnt C1";
                         }
 
-                    case AssignableKeys.NoConvert:
+                    case Key.NoConvert:
                         {
                             return "No Convert";
                         }
 
-                    case AssignableKeys.AbntC2:
+                    case Key.AbntC2:
                         {
                             return "Abnt C2";
                         }
 
-                    case AssignableKeys.NumberPadEquals:
+                    case Key.NumberPadEquals:
                         {
                             return "Number Pad Equals";
                         }
 
-                    case AssignableKeys.PreviousTrack:
+                    case Key.PreviousTrack:
                         {
                             return "Previous Track";
                         }
 
-                    case AssignableKeys.NextTrack:
+                    case Key.NextTrack:
                         {
                             return "Next Track";
                         }
 
-                    case AssignableKeys.NumberPadEnter:
+                    case Key.NumberPadEnter:
                         {
                             return "Number Pad Enter";
                         }
 
-                    case AssignableKeys.RightControl:
+                    case Key.RightControl:
                         {
                             return "Right Control";
                         }
 
-                    case AssignableKeys.PlayPause:
+                    case Key.PlayPause:
                         {
                             return "Play Pause";
                         }
 
-                    case AssignableKeys.MediaStop:
+                    case Key.MediaStop:
                         {
                             return "Media Stop";
                         }
 
-                    case AssignableKeys.VolumeDown:
+                    case Key.VolumeDown:
                         {
                             return "Volume Down";
                         }
 
-                    case AssignableKeys.VolumeUp:
+                    case Key.VolumeUp:
                         {
                             return "Volume Up";
                         }
 
-                    case AssignableKeys.WebHome:
+                    case Key.WebHome:
                         {
                             return "Web Home";
                         }
 
-                    case AssignableKeys.NumberPadComma:
+                    case Key.NumberPadComma:
                         {
                             return "Number Pad Comma";
                         }
 
-                    case AssignableKeys.PrintScreen:
+                    case Key.PrintScreen:
                         {
                             return "Print Screen";
                         }
 
-                    case AssignableKeys.RightAlt:
+                    case Key.RightAlt:
                         {
                             return "Right Alt";
                         }
 
-                    case AssignableKeys.PageUp:
+                    case Key.PageUp:
                         {
                             return "Page Up";
                         }
 
-                    case AssignableKeys.PageDown:
+                    case Key.PageDown:
                         {
                             return "Page Down";
                         }
 
-                    case AssignableKeys.LeftWindowsKey:
+                    case Key.LeftWindowsKey:
                         {
                             return "Left Windows Key";
                         }
 
-                    case AssignableKeys.RightWindowsKey:
+                    case Key.RightWindowsKey:
                         {
                             return "Right Windows Key";
                         }
 
-                    case AssignableKeys.WebSearch:
+                    case Key.WebSearch:
                         {
                             return "Web Search";
                         }
 
-                    case AssignableKeys.WebFavorites:
+                    case Key.WebFavorites:
                         {
                             return "Web Favorites";
                         }
 
-                    case AssignableKeys.WebRefresh:
+                    case Key.WebRefresh:
                         {
                             return "Web Refresh";
                         }
 
-                    case AssignableKeys.WebStop:
+                    case Key.WebStop:
                         {
                             return "Web Stop";
                         }
 
-                    case AssignableKeys.WebForward:
+                    case Key.WebForward:
                         {
                             return "Web Forward";
                         }
 
-                    case AssignableKeys.WebBack:
+                    case Key.WebBack:
                         {
                             return "Web Back";
                         }
 
-                    case AssignableKeys.MyComputer:
+                    case Key.MyComputer:
                         {
                             return "My Computer";
                         }
 
-                    case AssignableKeys.MediaSelect:
+                    case Key.MediaSelect:
                         {
                             return "Media Select";
                         }

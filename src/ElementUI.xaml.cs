@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using AssignableKeys = SharpDX.DirectInput.Key;
+using Key = SharpDX.DirectInput.Key;
 
 namespace gamepad_map
 {
@@ -95,7 +95,7 @@ namespace gamepad_map
             try
             {
                 Element.ConfigItem.OutputType = (Element.ConfigItem.IsAnalog()) ? ConfigOutputTypes.AnalogKey : ConfigOutputTypes.KeyPress;
-                Element.ConfigItem.AssignedKey = AssignableKeys.None;
+                Element.ConfigItem.AssignedKey = Key.None;
                 Element.ConfigItemWasUpdated();
                 // Raised after ConfigItemWasUpdated so listeners see the already updated element.
                 ElementChanged(this, this.Element);
@@ -137,7 +137,7 @@ namespace gamepad_map
             try
             {
                 Element.ConfigItem.OutputType = ConfigOutputTypes.KeyPress;
-                Element.ConfigItem.AssignedKey = AssignableKeys.PlayPause;
+                Element.ConfigItem.AssignedKey = Key.PlayPause;
                 Element.ConfigItemWasUpdated();
                 ElementChanged(this, this.Element);
             }
@@ -149,7 +149,7 @@ namespace gamepad_map
             try
             {
                 Element.ConfigItem.OutputType = ConfigOutputTypes.KeyPress;
-                Element.ConfigItem.AssignedKey = AssignableKeys.MediaStop;
+                Element.ConfigItem.AssignedKey = Key.MediaStop;
                 Element.ConfigItemWasUpdated();
                 ElementChanged(this, this.Element);
             }
@@ -161,7 +161,7 @@ namespace gamepad_map
             try
             {
                 Element.ConfigItem.OutputType = ConfigOutputTypes.KeyPress;
-                Element.ConfigItem.AssignedKey = AssignableKeys.Mute;
+                Element.ConfigItem.AssignedKey = Key.Mute;
                 Element.ConfigItemWasUpdated();
                 ElementChanged(this, this.Element);
             }
@@ -173,7 +173,7 @@ namespace gamepad_map
             try
             {
                 Element.ConfigItem.OutputType = ConfigOutputTypes.KeyPress;
-                Element.ConfigItem.AssignedKey = AssignableKeys.VolumeUp;
+                Element.ConfigItem.AssignedKey = Key.VolumeUp;
                 Element.ConfigItemWasUpdated();
                 ElementChanged(this, this.Element);
             }
@@ -185,7 +185,7 @@ namespace gamepad_map
             try
             {
                 Element.ConfigItem.OutputType = ConfigOutputTypes.KeyPress;
-                Element.ConfigItem.AssignedKey = AssignableKeys.VolumeDown;
+                Element.ConfigItem.AssignedKey = Key.VolumeDown;
                 Element.ConfigItemWasUpdated();
                 ElementChanged(this, this.Element);
             }
@@ -197,7 +197,7 @@ namespace gamepad_map
             try
             {
                 Element.ConfigItem.OutputType = ConfigOutputTypes.KeyPress;
-                Element.ConfigItem.AssignedKey = AssignableKeys.NextTrack;
+                Element.ConfigItem.AssignedKey = Key.NextTrack;
                 Element.ConfigItemWasUpdated();
                 ElementChanged(this, this.Element);
             }
@@ -209,7 +209,7 @@ namespace gamepad_map
             try
             {
                 Element.ConfigItem.OutputType = ConfigOutputTypes.KeyPress;
-                Element.ConfigItem.AssignedKey = AssignableKeys.PreviousTrack;
+                Element.ConfigItem.AssignedKey = Key.PreviousTrack;
                 Element.ConfigItemWasUpdated();
                 ElementChanged(this, this.Element);
             }
@@ -391,7 +391,7 @@ namespace gamepad_map
                 // default output type for its analog-ness and no key.
                 this.clearMenuItem.IsEnabled =
                     this.Element.ConfigItem.OutputType != outputType ||
-                    this.Element.ConfigItem.AssignedKey != AssignableKeys.None;
+                    this.Element.ConfigItem.AssignedKey != Key.None;
 
                 // Only one of these checks can be true because each compares against a single
                 // OutputType; the media items are never checked since they share KeyPress.

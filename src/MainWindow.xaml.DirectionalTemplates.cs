@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using AssignableKeys = SharpDX.DirectInput.Key;
+using SharpDX.DirectInput;
 
 namespace gamepad_map
 {
@@ -291,20 +291,20 @@ namespace gamepad_map
                         ConfigItemRight.OutputType = isAnalog ? ConfigOutputTypes.AnalogKey : ConfigOutputTypes.KeyPress;
                         ConfigItemDown.OutputType = isAnalog ? ConfigOutputTypes.AnalogKey : ConfigOutputTypes.KeyPress;
                         ConfigItemLeft.OutputType = isAnalog ? ConfigOutputTypes.AnalogKey : ConfigOutputTypes.KeyPress;
-                        ConfigItemUp.AssignedKey = AssignableKeys.Up;
-                        ConfigItemRight.AssignedKey = AssignableKeys.Right;
-                        ConfigItemDown.AssignedKey = AssignableKeys.Down;
-                        ConfigItemLeft.AssignedKey = AssignableKeys.Left;
+                        ConfigItemUp.AssignedKey = Key.Up;
+                        ConfigItemRight.AssignedKey = Key.Right;
+                        ConfigItemDown.AssignedKey = Key.Down;
+                        ConfigItemLeft.AssignedKey = Key.Left;
                         break;
                     case DirectionalTemplateType.AsdwKeys:
                         ConfigItemUp.OutputType = isAnalog ? ConfigOutputTypes.AnalogKey : ConfigOutputTypes.KeyPress;
                         ConfigItemRight.OutputType = isAnalog ? ConfigOutputTypes.AnalogKey : ConfigOutputTypes.KeyPress;
                         ConfigItemDown.OutputType = isAnalog ? ConfigOutputTypes.AnalogKey : ConfigOutputTypes.KeyPress;
                         ConfigItemLeft.OutputType = isAnalog ? ConfigOutputTypes.AnalogKey : ConfigOutputTypes.KeyPress;
-                        ConfigItemUp.AssignedKey = AssignableKeys.W;
-                        ConfigItemRight.AssignedKey = AssignableKeys.D;
-                        ConfigItemDown.AssignedKey = AssignableKeys.S;
-                        ConfigItemLeft.AssignedKey = AssignableKeys.A;
+                        ConfigItemUp.AssignedKey = Key.W;
+                        ConfigItemRight.AssignedKey = Key.D;
+                        ConfigItemDown.AssignedKey = Key.S;
+                        ConfigItemLeft.AssignedKey = Key.A;
                         break;
                     // The keys follow the number pad's layout: 8 sits above 2, and 4 sits left of
                     // 6.
@@ -313,10 +313,10 @@ namespace gamepad_map
                         ConfigItemRight.OutputType = isAnalog ? ConfigOutputTypes.AnalogKey : ConfigOutputTypes.KeyPress;
                         ConfigItemDown.OutputType = isAnalog ? ConfigOutputTypes.AnalogKey : ConfigOutputTypes.KeyPress;
                         ConfigItemLeft.OutputType = isAnalog ? ConfigOutputTypes.AnalogKey : ConfigOutputTypes.KeyPress;
-                        ConfigItemUp.AssignedKey = AssignableKeys.NumberPad8;
-                        ConfigItemRight.AssignedKey = AssignableKeys.NumberPad6;
-                        ConfigItemDown.AssignedKey = AssignableKeys.NumberPad2;
-                        ConfigItemLeft.AssignedKey = AssignableKeys.NumberPad4;
+                        ConfigItemUp.AssignedKey = Key.NumberPad8;
+                        ConfigItemRight.AssignedKey = Key.NumberPad6;
+                        ConfigItemDown.AssignedKey = Key.NumberPad2;
+                        ConfigItemLeft.AssignedKey = Key.NumberPad4;
                         break;
                     // For mouse templates the direction is carried by the output type, so no key
                     // is assigned.
@@ -325,20 +325,20 @@ namespace gamepad_map
                         ConfigItemRight.OutputType = ConfigOutputTypes.MouseMoveRight;
                         ConfigItemDown.OutputType = ConfigOutputTypes.MouseMoveDown;
                         ConfigItemLeft.OutputType = ConfigOutputTypes.MouseMoveLeft;
-                        ConfigItemUp.AssignedKey = AssignableKeys.None;
-                        ConfigItemRight.AssignedKey = AssignableKeys.None;
-                        ConfigItemDown.AssignedKey = AssignableKeys.None;
-                        ConfigItemLeft.AssignedKey = AssignableKeys.None;
+                        ConfigItemUp.AssignedKey = Key.None;
+                        ConfigItemRight.AssignedKey = Key.None;
+                        ConfigItemDown.AssignedKey = Key.None;
+                        ConfigItemLeft.AssignedKey = Key.None;
                         break;
                     case DirectionalTemplateType.MouseScroll:
                         ConfigItemUp.OutputType = ConfigOutputTypes.MouseScrollUp;
                         ConfigItemRight.OutputType = ConfigOutputTypes.MouseScrollRight;
                         ConfigItemDown.OutputType = ConfigOutputTypes.MouseScrollDown;
                         ConfigItemLeft.OutputType = ConfigOutputTypes.MouseScrollLeft;
-                        ConfigItemUp.AssignedKey = AssignableKeys.None;
-                        ConfigItemRight.AssignedKey = AssignableKeys.None;
-                        ConfigItemDown.AssignedKey = AssignableKeys.None;
-                        ConfigItemLeft.AssignedKey = AssignableKeys.None;
+                        ConfigItemUp.AssignedKey = Key.None;
+                        ConfigItemRight.AssignedKey = Key.None;
+                        ConfigItemDown.AssignedKey = Key.None;
+                        ConfigItemLeft.AssignedKey = Key.None;
                         break;
                 }
                 SavePresets();

@@ -9,7 +9,6 @@ using System.Windows.Input;
 using gamepad_map.Properties;
 using Clipboard = System.Windows.Clipboard;
 using MenuItem = System.Windows.Controls.MenuItem;
-using AssignableKeys = SharpDX.DirectInput.Key;
 
 namespace gamepad_map
 {
@@ -339,7 +338,7 @@ namespace gamepad_map
                     // Edge-triggered at 0.5: a key is sent only when the state crosses the
                     // threshold. ActivationHistory[0] holds the last state.
                     case ConfigOutputTypes.KeyPress:
-                        if (element.ConfigItem.AssignedKey != AssignableKeys.None)
+                        if (element.ConfigItem.AssignedKey != SharpDX.DirectInput.Key.None)
                         {
                             if (element.Value >= 0.5)
                             {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using AssignableKeys = SharpDX.DirectInput.Key;
+using SharpDX.DirectInput;
 
 namespace gamepad_map
 {
@@ -71,32 +71,32 @@ namespace gamepad_map
             {
                 return new List<ConfigItem>
                 {
-                    new ConfigItem(ConfigInputTypes.LeftThumbRight, ConfigOutputTypes.MouseMoveRight, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.LeftThumbLeft, ConfigOutputTypes.MouseMoveLeft, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.LeftThumbUp, ConfigOutputTypes.MouseMoveUp, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.LeftThumbDown, ConfigOutputTypes.MouseMoveDown, AssignableKeys.None),
+                    new ConfigItem(ConfigInputTypes.LeftThumbRight, ConfigOutputTypes.MouseMoveRight, Key.None),
+                    new ConfigItem(ConfigInputTypes.LeftThumbLeft, ConfigOutputTypes.MouseMoveLeft, Key.None),
+                    new ConfigItem(ConfigInputTypes.LeftThumbUp, ConfigOutputTypes.MouseMoveUp, Key.None),
+                    new ConfigItem(ConfigInputTypes.LeftThumbDown, ConfigOutputTypes.MouseMoveDown, Key.None),
 
-                    new ConfigItem(ConfigInputTypes.RightThumbRight, ConfigOutputTypes.MouseMoveRight, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.RightThumbLeft, ConfigOutputTypes.MouseMoveLeft, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.RightThumbUp, ConfigOutputTypes.MouseMoveUp, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.RightThumbDown, ConfigOutputTypes.MouseMoveDown, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.LeftTrigger, ConfigOutputTypes.KeyPress, AssignableKeys.VolumeDown),
-                    new ConfigItem(ConfigInputTypes.RightTrigger, ConfigOutputTypes.KeyPress, AssignableKeys.VolumeUp),
+                    new ConfigItem(ConfigInputTypes.RightThumbRight, ConfigOutputTypes.MouseMoveRight, Key.None),
+                    new ConfigItem(ConfigInputTypes.RightThumbLeft, ConfigOutputTypes.MouseMoveLeft, Key.None),
+                    new ConfigItem(ConfigInputTypes.RightThumbUp, ConfigOutputTypes.MouseMoveUp, Key.None),
+                    new ConfigItem(ConfigInputTypes.RightThumbDown, ConfigOutputTypes.MouseMoveDown, Key.None),
+                    new ConfigItem(ConfigInputTypes.LeftTrigger, ConfigOutputTypes.KeyPress, Key.VolumeDown),
+                    new ConfigItem(ConfigInputTypes.RightTrigger, ConfigOutputTypes.KeyPress, Key.VolumeUp),
 
                     new ConfigItem(ConfigInputTypes.ButtonLeftThumb),
-                    new ConfigItem(ConfigInputTypes.ButtonRightThumb, ConfigOutputTypes.KeyPress, AssignableKeys.MediaStop),
-                    new ConfigItem(ConfigInputTypes.ButtonA, ConfigOutputTypes.MouseButtonLeft, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.ButtonB, ConfigOutputTypes.MouseButtonRight, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.ButtonX, ConfigOutputTypes.KeyPress, AssignableKeys.PlayPause),
-                    new ConfigItem(ConfigInputTypes.ButtonY, ConfigOutputTypes.KeyPress, AssignableKeys.Mute),
-                    new ConfigItem(ConfigInputTypes.ButtonStart, ConfigOutputTypes.KeyPress, AssignableKeys.Return),
-                    new ConfigItem(ConfigInputTypes.ButtonBack, ConfigOutputTypes.KeyPress, AssignableKeys.Back),
-                    new ConfigItem(ConfigInputTypes.ButtonLeftShoulder, ConfigOutputTypes.KeyPress, AssignableKeys.PreviousTrack),
-                    new ConfigItem(ConfigInputTypes.ButtonRightShoulder, ConfigOutputTypes.KeyPress, AssignableKeys.NextTrack),
-                    new ConfigItem(ConfigInputTypes.ButtonDPadLeft, ConfigOutputTypes.KeyPress, AssignableKeys.Left),
-                    new ConfigItem(ConfigInputTypes.ButtonDPadUp, ConfigOutputTypes.KeyPress, AssignableKeys.Up),
-                    new ConfigItem(ConfigInputTypes.ButtonDPadRight, ConfigOutputTypes.KeyPress, AssignableKeys.Right),
-                    new ConfigItem(ConfigInputTypes.ButtonDPadDown, ConfigOutputTypes.KeyPress, AssignableKeys.Down)
+                    new ConfigItem(ConfigInputTypes.ButtonRightThumb, ConfigOutputTypes.KeyPress, Key.MediaStop),
+                    new ConfigItem(ConfigInputTypes.ButtonA, ConfigOutputTypes.MouseButtonLeft, Key.None),
+                    new ConfigItem(ConfigInputTypes.ButtonB, ConfigOutputTypes.MouseButtonRight, Key.None),
+                    new ConfigItem(ConfigInputTypes.ButtonX, ConfigOutputTypes.KeyPress, Key.PlayPause),
+                    new ConfigItem(ConfigInputTypes.ButtonY, ConfigOutputTypes.KeyPress, Key.Mute),
+                    new ConfigItem(ConfigInputTypes.ButtonStart, ConfigOutputTypes.KeyPress, Key.Return),
+                    new ConfigItem(ConfigInputTypes.ButtonBack, ConfigOutputTypes.KeyPress, Key.Back),
+                    new ConfigItem(ConfigInputTypes.ButtonLeftShoulder, ConfigOutputTypes.KeyPress, Key.PreviousTrack),
+                    new ConfigItem(ConfigInputTypes.ButtonRightShoulder, ConfigOutputTypes.KeyPress, Key.NextTrack),
+                    new ConfigItem(ConfigInputTypes.ButtonDPadLeft, ConfigOutputTypes.KeyPress, Key.Left),
+                    new ConfigItem(ConfigInputTypes.ButtonDPadUp, ConfigOutputTypes.KeyPress, Key.Up),
+                    new ConfigItem(ConfigInputTypes.ButtonDPadRight, ConfigOutputTypes.KeyPress, Key.Right),
+                    new ConfigItem(ConfigInputTypes.ButtonDPadDown, ConfigOutputTypes.KeyPress, Key.Down)
                 }.ToArray();
             }
             catch (Exception ex)
@@ -116,32 +116,32 @@ namespace gamepad_map
             {
                 return new List<ConfigItem>
                 {
-                    new ConfigItem(ConfigInputTypes.LeftThumbRight, ConfigOutputTypes.AnalogKey, AssignableKeys.D),
-                    new ConfigItem(ConfigInputTypes.LeftThumbLeft, ConfigOutputTypes.AnalogKey, AssignableKeys.A),
-                    new ConfigItem(ConfigInputTypes.LeftThumbUp, ConfigOutputTypes.AnalogKey, AssignableKeys.W),
-                    new ConfigItem(ConfigInputTypes.LeftThumbDown, ConfigOutputTypes.AnalogKey, AssignableKeys.S),
+                    new ConfigItem(ConfigInputTypes.LeftThumbRight, ConfigOutputTypes.AnalogKey, Key.D),
+                    new ConfigItem(ConfigInputTypes.LeftThumbLeft, ConfigOutputTypes.AnalogKey, Key.A),
+                    new ConfigItem(ConfigInputTypes.LeftThumbUp, ConfigOutputTypes.AnalogKey, Key.W),
+                    new ConfigItem(ConfigInputTypes.LeftThumbDown, ConfigOutputTypes.AnalogKey, Key.S),
 
-                    new ConfigItem(ConfigInputTypes.RightThumbRight, ConfigOutputTypes.MouseMoveRight, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.RightThumbLeft, ConfigOutputTypes.MouseMoveLeft, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.RightThumbUp, ConfigOutputTypes.MouseMoveUp, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.RightThumbDown, ConfigOutputTypes.MouseMoveDown, AssignableKeys.None),
+                    new ConfigItem(ConfigInputTypes.RightThumbRight, ConfigOutputTypes.MouseMoveRight, Key.None),
+                    new ConfigItem(ConfigInputTypes.RightThumbLeft, ConfigOutputTypes.MouseMoveLeft, Key.None),
+                    new ConfigItem(ConfigInputTypes.RightThumbUp, ConfigOutputTypes.MouseMoveUp, Key.None),
+                    new ConfigItem(ConfigInputTypes.RightThumbDown, ConfigOutputTypes.MouseMoveDown, Key.None),
                     new ConfigItem(ConfigInputTypes.LeftTrigger),
                     new ConfigItem(ConfigInputTypes.RightTrigger),
 
                     new ConfigItem(ConfigInputTypes.ButtonLeftThumb),
                     new ConfigItem(ConfigInputTypes.ButtonRightThumb),
-                    new ConfigItem(ConfigInputTypes.ButtonA, ConfigOutputTypes.MouseButtonLeft, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.ButtonB, ConfigOutputTypes.MouseButtonRight, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.ButtonX, ConfigOutputTypes.MouseButtonMiddle, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.ButtonY, ConfigOutputTypes.KeyPress, AssignableKeys.Return),
-                    new ConfigItem(ConfigInputTypes.ButtonStart, ConfigOutputTypes.KeyPress, AssignableKeys.LeftWindowsKey),
-                    new ConfigItem(ConfigInputTypes.ButtonBack, ConfigOutputTypes.KeyPress, AssignableKeys.Escape),
+                    new ConfigItem(ConfigInputTypes.ButtonA, ConfigOutputTypes.MouseButtonLeft, Key.None),
+                    new ConfigItem(ConfigInputTypes.ButtonB, ConfigOutputTypes.MouseButtonRight, Key.None),
+                    new ConfigItem(ConfigInputTypes.ButtonX, ConfigOutputTypes.MouseButtonMiddle, Key.None),
+                    new ConfigItem(ConfigInputTypes.ButtonY, ConfigOutputTypes.KeyPress, Key.Return),
+                    new ConfigItem(ConfigInputTypes.ButtonStart, ConfigOutputTypes.KeyPress, Key.LeftWindowsKey),
+                    new ConfigItem(ConfigInputTypes.ButtonBack, ConfigOutputTypes.KeyPress, Key.Escape),
                     new ConfigItem(ConfigInputTypes.ButtonLeftShoulder),
                     new ConfigItem(ConfigInputTypes.ButtonRightShoulder),
-                    new ConfigItem(ConfigInputTypes.ButtonDPadLeft, ConfigOutputTypes.KeyPress, AssignableKeys.Left),
-                    new ConfigItem(ConfigInputTypes.ButtonDPadUp, ConfigOutputTypes.KeyPress, AssignableKeys.Up),
-                    new ConfigItem(ConfigInputTypes.ButtonDPadRight, ConfigOutputTypes.KeyPress, AssignableKeys.Right),
-                    new ConfigItem(ConfigInputTypes.ButtonDPadDown, ConfigOutputTypes.KeyPress, AssignableKeys.Down)
+                    new ConfigItem(ConfigInputTypes.ButtonDPadLeft, ConfigOutputTypes.KeyPress, Key.Left),
+                    new ConfigItem(ConfigInputTypes.ButtonDPadUp, ConfigOutputTypes.KeyPress, Key.Up),
+                    new ConfigItem(ConfigInputTypes.ButtonDPadRight, ConfigOutputTypes.KeyPress, Key.Right),
+                    new ConfigItem(ConfigInputTypes.ButtonDPadDown, ConfigOutputTypes.KeyPress, Key.Down)
                 }.ToArray();
             }
             catch (Exception ex)
@@ -161,32 +161,32 @@ namespace gamepad_map
             {
                 return new List<ConfigItem>
                 {
-                    new ConfigItem(ConfigInputTypes.LeftThumbRight, ConfigOutputTypes.AnalogKey, AssignableKeys.Right),
-                    new ConfigItem(ConfigInputTypes.LeftThumbLeft, ConfigOutputTypes.AnalogKey, AssignableKeys.Left),
+                    new ConfigItem(ConfigInputTypes.LeftThumbRight, ConfigOutputTypes.AnalogKey, Key.Right),
+                    new ConfigItem(ConfigInputTypes.LeftThumbLeft, ConfigOutputTypes.AnalogKey, Key.Left),
                     new ConfigItem(ConfigInputTypes.LeftThumbUp),
                     new ConfigItem(ConfigInputTypes.LeftThumbDown),
 
-                    new ConfigItem(ConfigInputTypes.RightThumbRight, ConfigOutputTypes.MouseMoveRight, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.RightThumbLeft, ConfigOutputTypes.MouseMoveLeft, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.RightThumbUp, ConfigOutputTypes.MouseMoveUp, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.RightThumbDown, ConfigOutputTypes.MouseMoveDown, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.LeftTrigger, ConfigOutputTypes.AnalogKey, AssignableKeys.Down),
-                    new ConfigItem(ConfigInputTypes.RightTrigger, ConfigOutputTypes.AnalogKey, AssignableKeys.Up),
+                    new ConfigItem(ConfigInputTypes.RightThumbRight, ConfigOutputTypes.MouseMoveRight, Key.None),
+                    new ConfigItem(ConfigInputTypes.RightThumbLeft, ConfigOutputTypes.MouseMoveLeft, Key.None),
+                    new ConfigItem(ConfigInputTypes.RightThumbUp, ConfigOutputTypes.MouseMoveUp, Key.None),
+                    new ConfigItem(ConfigInputTypes.RightThumbDown, ConfigOutputTypes.MouseMoveDown, Key.None),
+                    new ConfigItem(ConfigInputTypes.LeftTrigger, ConfigOutputTypes.AnalogKey, Key.Down),
+                    new ConfigItem(ConfigInputTypes.RightTrigger, ConfigOutputTypes.AnalogKey, Key.Up),
 
                     new ConfigItem(ConfigInputTypes.ButtonLeftThumb),
                     new ConfigItem(ConfigInputTypes.ButtonRightThumb),
-                    new ConfigItem(ConfigInputTypes.ButtonA, ConfigOutputTypes.KeyPress, AssignableKeys.D3),
-                    new ConfigItem(ConfigInputTypes.ButtonB, ConfigOutputTypes.KeyPress, AssignableKeys.D2),
-                    new ConfigItem(ConfigInputTypes.ButtonX, ConfigOutputTypes.KeyPress, AssignableKeys.D4),
-                    new ConfigItem(ConfigInputTypes.ButtonY, ConfigOutputTypes.KeyPress, AssignableKeys.D1),
+                    new ConfigItem(ConfigInputTypes.ButtonA, ConfigOutputTypes.KeyPress, Key.D3),
+                    new ConfigItem(ConfigInputTypes.ButtonB, ConfigOutputTypes.KeyPress, Key.D2),
+                    new ConfigItem(ConfigInputTypes.ButtonX, ConfigOutputTypes.KeyPress, Key.D4),
+                    new ConfigItem(ConfigInputTypes.ButtonY, ConfigOutputTypes.KeyPress, Key.D1),
                     new ConfigItem(ConfigInputTypes.ButtonStart),
-                    new ConfigItem(ConfigInputTypes.ButtonBack, ConfigOutputTypes.KeyPress, AssignableKeys.Escape),
-                    new ConfigItem(ConfigInputTypes.ButtonLeftShoulder, ConfigOutputTypes.MouseButtonRight, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.ButtonRightShoulder, ConfigOutputTypes.MouseButtonLeft, AssignableKeys.None),
-                    new ConfigItem(ConfigInputTypes.ButtonDPadLeft, ConfigOutputTypes.KeyPress, AssignableKeys.Left),
-                    new ConfigItem(ConfigInputTypes.ButtonDPadUp, ConfigOutputTypes.KeyPress, AssignableKeys.Up),
-                    new ConfigItem(ConfigInputTypes.ButtonDPadRight, ConfigOutputTypes.KeyPress, AssignableKeys.Right),
-                    new ConfigItem(ConfigInputTypes.ButtonDPadDown, ConfigOutputTypes.KeyPress, AssignableKeys.Down)
+                    new ConfigItem(ConfigInputTypes.ButtonBack, ConfigOutputTypes.KeyPress, Key.Escape),
+                    new ConfigItem(ConfigInputTypes.ButtonLeftShoulder, ConfigOutputTypes.MouseButtonRight, Key.None),
+                    new ConfigItem(ConfigInputTypes.ButtonRightShoulder, ConfigOutputTypes.MouseButtonLeft, Key.None),
+                    new ConfigItem(ConfigInputTypes.ButtonDPadLeft, ConfigOutputTypes.KeyPress, Key.Left),
+                    new ConfigItem(ConfigInputTypes.ButtonDPadUp, ConfigOutputTypes.KeyPress, Key.Up),
+                    new ConfigItem(ConfigInputTypes.ButtonDPadRight, ConfigOutputTypes.KeyPress, Key.Right),
+                    new ConfigItem(ConfigInputTypes.ButtonDPadDown, ConfigOutputTypes.KeyPress, Key.Down)
                 }.ToArray();
             }
             catch (Exception ex)
