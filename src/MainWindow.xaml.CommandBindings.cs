@@ -25,17 +25,17 @@ namespace gamepad_map
         {
             try
             {
-                var b1 = new CommandBinding(ApplicationCommands.New);
-                b1.Executed += NewCommandBinding_Executed;
-                CommandBindings.Add(b1);
+                var newCommandBinding = new CommandBinding(ApplicationCommands.New);
+                newCommandBinding.Executed += NewCommandBinding_Executed;
+                CommandBindings.Add(newCommandBinding);
 
-                var b2 = new CommandBinding(ApplicationCommands.Copy);
-                b2.Executed += CopyCommandBinding_Executed;
-                CommandBindings.Add(b2);
+                var copyCommandBinding = new CommandBinding(ApplicationCommands.Copy);
+                copyCommandBinding.Executed += CopyCommandBinding_Executed;
+                CommandBindings.Add(copyCommandBinding);
 
-                var b3 = new CommandBinding(ApplicationCommands.Paste);
-                b3.Executed += PasteCommandBinding_Executed;
-                CommandBindings.Add(b3);
+                var pasteCommandBinding = new CommandBinding(ApplicationCommands.Paste);
+                pasteCommandBinding.Executed += PasteCommandBinding_Executed;
+                CommandBindings.Add(pasteCommandBinding);
 
                 mediaMenuItem.Click += MediaMenuItem_Click;
                 firstPersonMenuItem.Click += FirstPersonMenuItem_Click;

@@ -36,7 +36,7 @@ namespace gamepad_map
         {
             try
             {
-                Loaded += MainWindow_Loaded1;
+                Loaded += OutputMapping_Loaded;
                 Closed += MainWindow_Closed;
                 mappingTimer = new System.Windows.Threading.DispatcherTimer();
                 mappingTimer.Interval = TimeSpan.FromMilliseconds(1);
@@ -50,7 +50,7 @@ namespace gamepad_map
             }
         }
 
-        void MainWindow_Loaded1(object sender, RoutedEventArgs e)
+        void OutputMapping_Loaded(object sender, RoutedEventArgs e)
         {
             try
             {

@@ -32,14 +32,14 @@ namespace gamepad_map
                 // handled ends the rename without starting a drag.
                 PreviewMouseLeftButtonDown += MainWindow_PreviewMouseLeftButtonDown;
 
-                var b4 = new CommandBinding(Rename);
-                b4.Executed += RenameCommandBinding_Executed;
-                CommandBindings.Add(b4);
+                var renameCommandBinding = new CommandBinding(Rename);
+                renameCommandBinding.Executed += RenameCommandBinding_Executed;
+                CommandBindings.Add(renameCommandBinding);
 
-                var b5 = new CommandBinding(DeletePreset);
-                b5.CanExecute += DeletePresetCommandBinding_CanExecute;
-                b5.Executed += DeletePresetCommandBinding_Executed;
-                CommandBindings.Add(b5);
+                var deletePresetCommandBinding = new CommandBinding(DeletePreset);
+                deletePresetCommandBinding.CanExecute += DeletePresetCommandBinding_CanExecute;
+                deletePresetCommandBinding.Executed += DeletePresetCommandBinding_Executed;
+                CommandBindings.Add(deletePresetCommandBinding);
             }
             catch (Exception ex)
             {

@@ -19,9 +19,9 @@ namespace gamepad_map
         {
             try
             {
-                PreviewMouseLeftButtonDown += MainWindow_PreviewMouseLeftButtonDown1;
-                PreviewMouseLeftButtonUp += MainWindow_PreviewMouseLeftButtonUp1;
-                PreviewMouseMove += MainWindow_PreviewMouseMove1;
+                PreviewMouseLeftButtonDown += PresetReordering_PreviewMouseLeftButtonDown;
+                PreviewMouseLeftButtonUp += PresetReordering_PreviewMouseLeftButtonUp;
+                PreviewMouseMove += PresetReordering_PreviewMouseMove;
             }
             catch (Exception ex)
             {
@@ -33,7 +33,7 @@ namespace gamepad_map
         /// captured on the window so moves and the release still arrive outside the list, and the
         /// pressed preset is selected.
         /// </summary>
-        private void MainWindow_PreviewMouseLeftButtonDown1(object sender, MouseButtonEventArgs e)
+        private void PresetReordering_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             try
             {
@@ -50,7 +50,7 @@ namespace gamepad_map
             }
         }
 
-        private void MainWindow_PreviewMouseLeftButtonUp1(object sender, MouseButtonEventArgs e)
+        private void PresetReordering_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             try
             {
@@ -70,7 +70,7 @@ namespace gamepad_map
         /// another row. Dragging A over B and then C in [A, B, C] gives [B, A, C] and then [B, C,
         /// A].
         /// </summary>
-        private void MainWindow_PreviewMouseMove1(object sender, MouseEventArgs e)
+        private void PresetReordering_PreviewMouseMove(object sender, MouseEventArgs e)
         {
             try
             {

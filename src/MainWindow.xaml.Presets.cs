@@ -59,7 +59,7 @@ namespace gamepad_map
         {
             try
             {
-                Closed += MainWindow_Closed1;
+                Closed += Presets_Closed;
                 presetListBox.PreviewKeyDown += PresetListBox_PreviewKeyDown;
                 presetListBox.SelectionChanged += presetListBox_SelectionChanged;
                 controllerListBox.PreviewKeyDown += ControllerListBox_PreviewKeyDown;
@@ -71,7 +71,7 @@ namespace gamepad_map
             }
         }
 
-        void MainWindow_Closed1(object sender, EventArgs e)
+        void Presets_Closed(object sender, EventArgs e)
         {
             try
             {

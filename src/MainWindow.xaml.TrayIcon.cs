@@ -70,7 +70,7 @@ namespace gamepad_map
         {
             try
             {
-                Loaded += MainWindow_Loaded2;
+                Loaded += Popup_Loaded;
                 StateChanged += MainWindow_StateChanged;
                 if (IsAuto)
                 {
@@ -86,7 +86,7 @@ namespace gamepad_map
         /// Applies the minimize-to-hide rule once at load, so a window started minimized never
         /// lingers on the taskbar.
         /// </summary>
-        void MainWindow_Loaded2(object sender, RoutedEventArgs e)
+        void Popup_Loaded(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -144,7 +144,7 @@ namespace gamepad_map
             try
             {
                 Title = AppTitle;
-                Closed += MainWindow_Closed2;
+                Closed += TrayIcon_Closed;
                 notifyIcon = new NotifyIcon();
                 var stream = System.Windows.Application.GetResourceStream(new Uri("pack://application:,,,/Images/App.ico")).Stream;
                 notifyIcon.Icon = new Icon(stream);
@@ -169,7 +169,7 @@ namespace gamepad_map
         /// Disposing on Closed removes the icon from the tray as the app exits instead of leaving
         /// it behind.
         /// </summary>
-        void MainWindow_Closed2(object sender, EventArgs e)
+        void TrayIcon_Closed(object sender, EventArgs e)
         {
             try
             {

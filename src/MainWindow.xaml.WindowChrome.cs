@@ -18,21 +18,21 @@ namespace gamepad_map
         {
             try
             {
-                var b1 = new CommandBinding(SystemCommands.MinimizeWindowCommand);
-                b1.Executed += MinimizeWindowCommandBinding_Executed;
-                CommandBindings.Add(b1);
+                var minimizeWindowCommandBinding = new CommandBinding(SystemCommands.MinimizeWindowCommand);
+                minimizeWindowCommandBinding.Executed += MinimizeWindowCommandBinding_Executed;
+                CommandBindings.Add(minimizeWindowCommandBinding);
 
-                var b2 = new CommandBinding(SystemCommands.RestoreWindowCommand);
-                b2.Executed += RestoreWindowCommandBinding_Executed;
-                CommandBindings.Add(b2);
+                var restoreWindowCommandBinding = new CommandBinding(SystemCommands.RestoreWindowCommand);
+                restoreWindowCommandBinding.Executed += RestoreWindowCommandBinding_Executed;
+                CommandBindings.Add(restoreWindowCommandBinding);
 
-                var b3 = new CommandBinding(SystemCommands.MaximizeWindowCommand);
-                b3.Executed += MaximizeWindowCommandBinding_Executed;
-                CommandBindings.Add(b3);
+                var maximizeWindowCommandBinding = new CommandBinding(SystemCommands.MaximizeWindowCommand);
+                maximizeWindowCommandBinding.Executed += MaximizeWindowCommandBinding_Executed;
+                CommandBindings.Add(maximizeWindowCommandBinding);
 
-                var b4 = new CommandBinding(SystemCommands.CloseWindowCommand);
-                b4.Executed += CloseWindowCommandBinding_Executed;
-                CommandBindings.Add(b4);
+                var closeWindowCommandBinding = new CommandBinding(SystemCommands.CloseWindowCommand);
+                closeWindowCommandBinding.Executed += CloseWindowCommandBinding_Executed;
+                CommandBindings.Add(closeWindowCommandBinding);
             }
             catch (Exception ex)
             {
