@@ -22,14 +22,14 @@ namespace gamepad_map
         BindingElement elementAwaitingKeyPress;
         System.Windows.Threading.DispatcherTimer keyPressTimer;
 
-        void InitUpdateKeyAssignment()
+        void InitKeyAssignment()
         {
             try
             {
                 ElementUI.ElementSelected += ElementUI_ElementSelected;
                 ElementUI.ElementChanged += ElementUI_ElementChanged;
 
-                elementContainerGrid.PreviewMouseDown += PopupGrid_PreviewMouseDown;
+                elementContainerGrid.PreviewMouseDown += ElementContainerGrid_PreviewMouseDown;
 
                 keyPressTimer = new System.Windows.Threading.DispatcherTimer();
                 // A 1 ms interval asks for ticks as often as the dispatcher allows. The timer is
@@ -47,7 +47,8 @@ namespace gamepad_map
 
         /// <summary>
         /// Only the chosen element keeps its key toggle checked. Capturing the mouse on the grid
-        /// routes the next click anywhere to PopupGrid_PreviewMouseDown, which cancels the wait.
+        /// routes the next click anywhere to ElementContainerGrid_PreviewMouseDown, which cancels the
+        /// wait.
         /// </summary>
         void ElementUI_ElementSelected(object sender, BindingElement e)
         {
@@ -78,7 +79,7 @@ namespace gamepad_map
         /// A click while waiting cancels assignment without changing the element, with the same
         /// clean-up steps as a successful assignment.
         /// </summary>
-        void PopupGrid_PreviewMouseDown(object sender, MouseButtonEventArgs e)
+        void ElementContainerGrid_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
             try
             {

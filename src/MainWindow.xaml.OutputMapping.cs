@@ -144,8 +144,8 @@ namespace gamepad_map
                         // In "any" mode the slot 0 elements collect, per input type, the largest
                         // value across all connected pads. With one trigger at 0.3 and another at
                         // 0.8, the slot 0 trigger is 0.8. Only slot 0 produces output.
-                        var byc = SelectedPreset.Controllers[0];
-                        foreach (var element in byc.Elements)
+                        var anyController = SelectedPreset.Controllers[0];
+                        foreach (var element in anyController.Elements)
                         {
                             element.SetValue(0);
                         }
@@ -157,21 +157,21 @@ namespace gamepad_map
                                 var state = controller.GetState();
                                 foreach (var controllerElement in bc.Elements)
                                 {
-                                    foreach (var byElement in byc.Elements)
+                                    foreach (var anyElement in anyController.Elements)
                                     {
-                                        if (controllerElement.ConfigItem.InputType == byElement.ConfigItem.InputType)
+                                        if (controllerElement.ConfigItem.InputType == anyElement.ConfigItem.InputType)
                                         {
                                             // An override on the slot 0 element is applied to each
                                             // pad's matching element.
-                                            if (byElement.OverrideValue.HasValue)
+                                            if (anyElement.OverrideValue.HasValue)
                                             {
-                                                controllerElement.SetValue(byElement.OverrideValue.Value);
+                                                controllerElement.SetValue(anyElement.OverrideValue.Value);
                                             }
                                             else
                                             {
                                                 controllerElement.SetValue(GetStateValue(controllerElement.ConfigItem, state));
                                             }
-                                            byElement.SetValue(Math.Max(byElement.Value, controllerElement.Value));
+                                            anyElement.SetValue(Math.Max(anyElement.Value, controllerElement.Value));
                                             // The pad's own element is reset after merging, so
                                             // only slot 0 shows the value.
                                             controllerElement.SetValue(0);
@@ -180,15 +180,15 @@ namespace gamepad_map
                                 }
                             }
                         }
-                        foreach (var byElement in byc.Elements)
+                        foreach (var anyElement in anyController.Elements)
                         {
-                            if (byElement.OverrideValue.HasValue)
+                            if (anyElement.OverrideValue.HasValue)
                             {
                                 // Applying the override again here makes it take effect even when
                                 // no pad is connected.
-                                byElement.SetValue(Math.Max(byElement.Value, byElement.OverrideValue.Value));
+                                anyElement.SetValue(Math.Max(anyElement.Value, anyElement.OverrideValue.Value));
                             }
-                            ProcessElementState(byElement);
+                            ProcessElementState(anyElement);
                         }
                     }
                     // Called once per tick, after every element has been processed.
@@ -246,14 +246,14 @@ namespace gamepad_map
                         element.ConfigItemWasUpdated();
                         if(isOn)
                         {
-                            var ms = element.ConfigItem.GetOutputMappingString();
-                            if (ms != "")
+                            var mappingString = element.ConfigItem.GetOutputMappingString();
+                            if (mappingString != "")
                             {
                                 // Each mapping description appears at most once in the status
                                 // line.
-                                if (!statuses.Contains(ms))
+                                if (!statuses.Contains(mappingString))
                                 {
-                                    statuses.Add(ms);
+                                    statuses.Add(mappingString);
                                 }
                             }
                         }
@@ -331,8 +331,8 @@ namespace gamepad_map
             {
                 // Movement is value × 12, truncated, so 0.5 gives 6 and 0.05 gives 0. Scrolling is
                 // value × 1, truncated, so only a full value of 1.0 scrolls.
-                var mouseX = (int)(element.Value * 12);
-                var mouseY = (int)(element.Value * 1);
+                var moveAmount = (int)(element.Value * 12);
+                var scrollAmount = (int)(element.Value * 1);
                 switch (element.ConfigItem.OutputType)
                 {
                     // Edge-triggered at 0.5: a key is sent only when the state crosses the
@@ -389,28 +389,28 @@ namespace gamepad_map
                     // MoveMouse and MoveWheel take their amounts in the order up, right, down,
                     // left.
                     case ConfigOutputTypes.MouseMoveLeft:
-                        keyMapper.MoveMouse(0, 0, 0, mouseX);
+                        keyMapper.MoveMouse(0, 0, 0, moveAmount);
                         break;
                     case ConfigOutputTypes.MouseMoveRight:
-                        keyMapper.MoveMouse(0, mouseX, 0, 0);
+                        keyMapper.MoveMouse(0, moveAmount, 0, 0);
                         break;
                     case ConfigOutputTypes.MouseMoveDown:
-                        keyMapper.MoveMouse(0, 0, mouseX, 0);
+                        keyMapper.MoveMouse(0, 0, moveAmount, 0);
                         break;
                     case ConfigOutputTypes.MouseMoveUp:
-                        keyMapper.MoveMouse(mouseX, 0, 0, 0);
+                        keyMapper.MoveMouse(moveAmount, 0, 0, 0);
                         break;
                     case ConfigOutputTypes.MouseScrollLeft:
-                        keyMapper.MoveWheel(0, 0, 0, mouseY);
+                        keyMapper.MoveWheel(0, 0, 0, scrollAmount);
                         break;
                     case ConfigOutputTypes.MouseScrollRight:
-                        keyMapper.MoveWheel(0, mouseY, 0, 0);
+                        keyMapper.MoveWheel(0, scrollAmount, 0, 0);
                         break;
                     case ConfigOutputTypes.MouseScrollDown:
-                        keyMapper.MoveWheel(0, 0, mouseY, 0);
+                        keyMapper.MoveWheel(0, 0, scrollAmount, 0);
                         break;
                     case ConfigOutputTypes.MouseScrollUp:
-                        keyMapper.MoveWheel(mouseY, 0, 0, 0);
+                        keyMapper.MoveWheel(scrollAmount, 0, 0, 0);
                         break;
                     // Mouse buttons are passed their level every tick, on at a value of 0.5 or
                     // more.

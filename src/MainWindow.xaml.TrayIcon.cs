@@ -44,9 +44,9 @@ namespace gamepad_map
                 var windowHandle = FindWindow(null, AppTitle);
                 if (windowHandle != IntPtr.Zero)
                 {
-                    const int swNormal = 9;
+                    const int swRestore = 9;
                     SetForegroundWindow(windowHandle);
-                    ShowWindow(windowHandle, swNormal);
+                    ShowWindow(windowHandle, swRestore);
                     System.Windows.Application.Current.Shutdown();
                 }
                 foreach (var arg in e.Args)

@@ -25,7 +25,7 @@ namespace gamepad_map
                     upgradeHyperlink.Click += UpgradeHyperlink_Click;
                     skipButton.Click += SkipButton_Click;
                     webClient = new WebClient();
-                    webClient.DownloadStringCompleted += Client_DownloadStringCompleted;
+                    webClient.DownloadStringCompleted += WebClient_DownloadStringCompleted;
                     webClient.DownloadStringAsync(new Uri("http://vendor.example/gamepad-map/current"));
                 }
             }
@@ -62,7 +62,7 @@ namespace gamepad_map
             }
         }
 
-        void Client_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
+        void WebClient_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
         {
             try
             {

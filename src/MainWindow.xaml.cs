@@ -46,7 +46,7 @@ namespace gamepad_map
                 InitPreset();
                 InitStockPresets();
                 InitTrayIcon();
-                InitUpdateKeyAssignment();
+                InitKeyAssignment();
                 InitUpdateNotification();
                 InitWindowChrome();
                 // The licence check is delayed two seconds after Loaded, so the main window is

@@ -71,11 +71,11 @@ namespace gamepad_map
         {
             try
             {
-                foreach (var oConfigItem in configItems)
+                foreach (var configItem in configItems)
                 {
-                    if (oConfigItem.InputType == inputType)
+                    if (configItem.InputType == inputType)
                     {
-                        return oConfigItem;
+                        return configItem;
                     }
                 }
             }
