@@ -90,7 +90,7 @@ namespace gamepad_map
                     {
                         // Number 0 is the "any controller" slot. Slots 1–4 show their number, plus
                         // the device subtype while connected.
-                        if ((int)bc.ControllerNumber == 0)
+                        if (bc.ControllerNumber == ControllerNumber.AnyController)
                         {
                             bc.Display = "Any Controller";
                         }
@@ -106,7 +106,7 @@ namespace gamepad_map
                     }
                     // With a specific controller selected, every connected controller in the
                     // preset is processed with its own config, not only the selected one.
-                    if ((int)SelectedPreset.SelectedController.ControllerNumber != 0)
+                    if (SelectedPreset.SelectedController.ControllerNumber != ControllerNumber.AnyController)
                     {
                         foreach (var bc in SelectedPreset.Controllers)
                         {
@@ -275,7 +275,7 @@ namespace gamepad_map
                                 text += ": ";
                             }
                         }
-                        text += string.Join(", ", statuses.ToArray());
+                        text += string.Join(", ", statuses);
                         statusTextBlock.Text = text;
                     }
                     else
@@ -468,33 +468,33 @@ namespace gamepad_map
                         return Math.Min(Math.Max(1f * (state.Gamepad.RightTrigger - 30) / (255 - 30), 0), 1);
                     case ConfigInputTypes.ButtonLeftThumb:
                         // Buttons are 1 when their flag bit is set and 0 otherwise.
-                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.LeftThumb) != 0) ? 1.0f : 0.0f;
+                        return ((state.Gamepad.Buttons & SharpDX.XInput.GamepadButtonFlags.LeftThumb) != 0) ? 1.0f : 0.0f;
                     case ConfigInputTypes.ButtonRightThumb:
-                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.RightThumb) != 0) ? 1.0f : 0.0f;
+                        return ((state.Gamepad.Buttons & SharpDX.XInput.GamepadButtonFlags.RightThumb) != 0) ? 1.0f : 0.0f;
                     case ConfigInputTypes.ButtonA:
-                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.A) != 0) ? 1.0f : 0.0f;
+                        return ((state.Gamepad.Buttons & SharpDX.XInput.GamepadButtonFlags.A) != 0) ? 1.0f : 0.0f;
                     case ConfigInputTypes.ButtonB:
-                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.B) != 0) ? 1.0f : 0.0f;
+                        return ((state.Gamepad.Buttons & SharpDX.XInput.GamepadButtonFlags.B) != 0) ? 1.0f : 0.0f;
                     case ConfigInputTypes.ButtonX:
-                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.X) != 0) ? 1.0f : 0.0f;
+                        return ((state.Gamepad.Buttons & SharpDX.XInput.GamepadButtonFlags.X) != 0) ? 1.0f : 0.0f;
                     case ConfigInputTypes.ButtonY:
-                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.Y) != 0) ? 1.0f : 0.0f;
+                        return ((state.Gamepad.Buttons & SharpDX.XInput.GamepadButtonFlags.Y) != 0) ? 1.0f : 0.0f;
                     case ConfigInputTypes.ButtonStart:
-                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.Start) != 0) ? 1.0f : 0.0f;
+                        return ((state.Gamepad.Buttons & SharpDX.XInput.GamepadButtonFlags.Start) != 0) ? 1.0f : 0.0f;
                     case ConfigInputTypes.ButtonBack:
-                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.Back) != 0) ? 1.0f : 0.0f;
+                        return ((state.Gamepad.Buttons & SharpDX.XInput.GamepadButtonFlags.Back) != 0) ? 1.0f : 0.0f;
                     case ConfigInputTypes.ButtonLeftShoulder:
-                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.LeftShoulder) != 0) ? 1.0f : 0.0f;
+                        return ((state.Gamepad.Buttons & SharpDX.XInput.GamepadButtonFlags.LeftShoulder) != 0) ? 1.0f : 0.0f;
                     case ConfigInputTypes.ButtonRightShoulder:
-                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.RightShoulder) != 0) ? 1.0f : 0.0f;
+                        return ((state.Gamepad.Buttons & SharpDX.XInput.GamepadButtonFlags.RightShoulder) != 0) ? 1.0f : 0.0f;
                     case ConfigInputTypes.ButtonDPadLeft:
-                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.DPadLeft) != 0) ? 1.0f : 0.0f;
+                        return ((state.Gamepad.Buttons & SharpDX.XInput.GamepadButtonFlags.DPadLeft) != 0) ? 1.0f : 0.0f;
                     case ConfigInputTypes.ButtonDPadUp:
-                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.DPadUp) != 0) ? 1.0f : 0.0f;
+                        return ((state.Gamepad.Buttons & SharpDX.XInput.GamepadButtonFlags.DPadUp) != 0) ? 1.0f : 0.0f;
                     case ConfigInputTypes.ButtonDPadRight:
-                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.DPadRight) != 0) ? 1.0f : 0.0f;
+                        return ((state.Gamepad.Buttons & SharpDX.XInput.GamepadButtonFlags.DPadRight) != 0) ? 1.0f : 0.0f;
                     case ConfigInputTypes.ButtonDPadDown:
-                        return (((int)state.Gamepad.Buttons & (int)SharpDX.XInput.GamepadButtonFlags.DPadDown) != 0) ? 1.0f : 0.0f;
+                        return ((state.Gamepad.Buttons & SharpDX.XInput.GamepadButtonFlags.DPadDown) != 0) ? 1.0f : 0.0f;
                 }
             }
             catch (Exception ex)
