@@ -45,9 +45,7 @@ namespace gamepad_map
                 using (var sr = new System.IO.StringReader(text))
                 {
                     var s = new XmlSerializer(typeof(StorageItem));
-                    var obj = s.Deserialize(sr) as StorageItem;
-
-                    return obj;
+                    return s.Deserialize(sr) as StorageItem;
                 }
             }
             catch (Exception)
@@ -93,9 +91,7 @@ namespace gamepad_map
                 using (var sr = new System.IO.StringReader(text))
                 {
                     var s = new XmlSerializer(typeof(ConfigItem[]));
-                    var obj = s.Deserialize(sr) as ConfigItem[];
-
-                    return obj;
+                    return s.Deserialize(sr) as ConfigItem[];
                 }
             }
             catch (Exception)

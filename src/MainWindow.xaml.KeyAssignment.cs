@@ -96,7 +96,7 @@ namespace gamepad_map
             }
         }
 
-    void KeyPressTimer_Tick(object sender, EventArgs e)
+        void KeyPressTimer_Tick(object sender, EventArgs e)
         {
             try
             {

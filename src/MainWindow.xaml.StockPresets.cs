@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
 using SharpDX.DirectInput;
 
@@ -24,7 +22,7 @@ namespace gamepad_map
         {
             try
             {
-                return new List<ConfigItem>
+                return new ConfigItem[]
                 {
                     new ConfigItem(ConfigInputTypes.LeftThumbRight),
                     new ConfigItem(ConfigInputTypes.LeftThumbLeft),
@@ -52,7 +50,7 @@ namespace gamepad_map
                     new ConfigItem(ConfigInputTypes.ButtonDPadUp),
                     new ConfigItem(ConfigInputTypes.ButtonDPadRight),
                     new ConfigItem(ConfigInputTypes.ButtonDPadDown)
-                }.ToArray();
+                };
             }
             catch (Exception ex)
             {
@@ -69,7 +67,7 @@ namespace gamepad_map
         {
             try
             {
-                return new List<ConfigItem>
+                return new ConfigItem[]
                 {
                     new ConfigItem(ConfigInputTypes.LeftThumbRight, ConfigOutputTypes.MouseMoveRight, Key.None),
                     new ConfigItem(ConfigInputTypes.LeftThumbLeft, ConfigOutputTypes.MouseMoveLeft, Key.None),
@@ -97,7 +95,7 @@ namespace gamepad_map
                     new ConfigItem(ConfigInputTypes.ButtonDPadUp, ConfigOutputTypes.KeyPress, Key.Up),
                     new ConfigItem(ConfigInputTypes.ButtonDPadRight, ConfigOutputTypes.KeyPress, Key.Right),
                     new ConfigItem(ConfigInputTypes.ButtonDPadDown, ConfigOutputTypes.KeyPress, Key.Down)
-                }.ToArray();
+                };
             }
             catch (Exception ex)
             {
@@ -114,7 +112,7 @@ namespace gamepad_map
         {
             try
             {
-                return new List<ConfigItem>
+                return new ConfigItem[]
                 {
                     new ConfigItem(ConfigInputTypes.LeftThumbRight, ConfigOutputTypes.AnalogKey, Key.D),
                     new ConfigItem(ConfigInputTypes.LeftThumbLeft, ConfigOutputTypes.AnalogKey, Key.A),
@@ -142,7 +140,7 @@ namespace gamepad_map
                     new ConfigItem(ConfigInputTypes.ButtonDPadUp, ConfigOutputTypes.KeyPress, Key.Up),
                     new ConfigItem(ConfigInputTypes.ButtonDPadRight, ConfigOutputTypes.KeyPress, Key.Right),
                     new ConfigItem(ConfigInputTypes.ButtonDPadDown, ConfigOutputTypes.KeyPress, Key.Down)
-                }.ToArray();
+                };
             }
             catch (Exception ex)
             {
@@ -159,7 +157,7 @@ namespace gamepad_map
         {
             try
             {
-                return new List<ConfigItem>
+                return new ConfigItem[]
                 {
                     new ConfigItem(ConfigInputTypes.LeftThumbRight, ConfigOutputTypes.AnalogKey, Key.Right),
                     new ConfigItem(ConfigInputTypes.LeftThumbLeft, ConfigOutputTypes.AnalogKey, Key.Left),
@@ -187,7 +185,7 @@ namespace gamepad_map
                     new ConfigItem(ConfigInputTypes.ButtonDPadUp, ConfigOutputTypes.KeyPress, Key.Up),
                     new ConfigItem(ConfigInputTypes.ButtonDPadRight, ConfigOutputTypes.KeyPress, Key.Right),
                     new ConfigItem(ConfigInputTypes.ButtonDPadDown, ConfigOutputTypes.KeyPress, Key.Down)
-                }.ToArray();
+                };
             }
             catch (Exception ex)
             {
